@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Sets the animator's flame flag while the player's box collider spans this object's x position,
+/// and only while this object is on screen.
+/// </summary>
+public class FlameTowerTrigger : MonoBehaviour
+{
+
+	private Animator m_animator;
+	private bool m_flame;
+	public bool m_flameL;
+	private bool m_visible;
+
+	// Use this for initialization
+	void Start ()
+	{
+		m_visible = false;
+		m_animator = GetComponent<Animator>();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if(m_visible == true)
+		{
+			// Throws if no PlayerController exists, since .gameObject is read before the null
+			// check below.
+			GameObject m_player = FindObjectOfType<PlayerController>().gameObject;
+			
+			// Cleared each frame so the flag drops as soon as the player leaves the column.
+			m_flame = false;
+			
+			if(m_player != null)
+			{
+				BoxCollider2D m_collider = m_player.GetComponent<BoxCollider2D>();
+				
+				if(m_collider != null)
+				{ 
+					if(m_collider.bounds.min.x <= transform.position.x)
+					{
+						if(m_collider.bounds.max.x >= transform.position.x)
+						{	
+							m_flame = true;	
+						}
+					}
+				}
+			}
+			// m_flameL picks which animator parameter is driven, so one script serves both tower
+			// facings.
+			if(m_flameL == false)
+			{
+				m_animator.SetBool("flame",m_flame);
+			}
+			else
+			{
+				m_animator.SetBool("flameL",m_flame);
+			}
+		}
+	}
+	private void OnBecameVisible()
+	{
+		m_visible = true;
+	}
+	
+	private void OnBecameInvisible()
+	{
+		m_visible = false;
+	}
+}

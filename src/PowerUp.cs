@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class PowerUp : MonoBehaviour
+{
+    public int type;
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.tag == "Player")
+        {
+            PlayerControllerBack pl = other.GetComponent<PlayerControllerBack>();
+            PlayerController pcd = other.GetComponent<PlayerController>();
+            // PlayerController wins when both controllers are present; the pickup is destroyed
+            // even if neither is found.
+            if (pcd != null)
+            {
+                other.GetComponent<PlayerController>().ChangeWeapon(type);
+            }
+            else if (pl != null)
+            {
+                other.GetComponent<PlayerControllerBack>().ChangeWeapon(type);
+            }
+            Destroy(gameObject);
+        }
+    }
+}

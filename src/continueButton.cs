@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Button shown only while continues remain.
+/// </summary>
+public class continueButton : MonoBehaviour {
+	private saveDataObject m_savedataButton;
+	// Use this for initialization
+	void Start () {
+		m_savedataButton = FindObjectOfType<saveDataObject>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (m_savedataButton != null){
+			if(m_savedataButton.m_currentContinueCount > 0){
+				// Once the object is inactive Update no longer runs, so the button cannot show
+				// itself again.
+				gameObject.SetActive(true);
+			}
+			else{
+				gameObject.SetActive(false);
+			}
+		}
+		else{
+			m_savedataButton = FindObjectOfType<saveDataObject>();
+		}
+	}
+
+	public void ButtonPress(){
+		if (m_savedataButton != null) {
+			m_savedataButton.m_currentContinueCount --;
+			// A continue resets lives to 4 and restarts the saved level, whose scene name is
+			// "contra" plus the level number.
+			m_savedataButton.m_currentLiveCount = 4;
+			Application.LoadLevel("contra"+m_savedataButton.m_currentLevelNumber);
+		}
+	}
+}
