@@ -55,7 +55,7 @@ public class Boss3Dead : MonoBehaviour {
 					m_movingRight = true;
 					m_player.GetComponent<PlayerController> ().ExternalMoveRight ();
 				} else {
-					m_player.GetComponent<PlayerController> ().ExternalStop ();
+					m_player.GetComponent<PlayerController> ().ExternalMoveStop ();
 					m_xPositionFinalDist = true;
 				}
 			} else if (!(m_jump)) {
@@ -65,7 +65,7 @@ public class Boss3Dead : MonoBehaviour {
 				// Raised sorting order draws this object above others while the scene waits to
 				// load.
 				this.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 200;
-				m_player.GetComponent<PlayerController> ().ExternalStop();
+				m_player.GetComponent<PlayerController> ().ExternalMoveStop();
 				// Counts up until it passes 1.5 seconds, then loads the scene.
 				if(m_loadDelay < m_loadDelayCount){
 					Application.LoadLevel ("textarea");
