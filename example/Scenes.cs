@@ -95,6 +95,7 @@ public static class Scenes
 		Obj("Menu", 0, 0).AddComponent<mainMenuInitialiseSaveData>();
 		Button<mainMenuStartButton>("Start");
 		Button<mainMenuExitButton>("Exit");
+		GameUi();
 	}
 
 	public static void TextArea()
@@ -209,7 +210,7 @@ public static class Scenes
 		CameraController l_camera = SideCamera(6, 0, 66);
 		Block("Ground1", -2, 20, 0, 2, Solid);
 		Block("Ground2", 22, 68, 0, 2, Solid);
-		Block("Platform", 7, 11, 2.4f, 0.2f, OneWay);
+		Block("Platform", 7, 11, 2.4f, 0.04f, OneWay);
 		GameUi();
 		SidePlayer(2, 0.05f);
 		for (int x = 3; x < 64; x += 4) RespawnPoint(x == 19 ? 17 : x, 1, l_camera.LeftBorder);
@@ -222,7 +223,7 @@ public static class Scenes
 		boss1Script l_boss = Sprite(Obj("Boss1", 62, 3), 4, 6).AddComponent<boss1Script>();
 		l_boss.m_guns = new[] { Enemy("Gun0", 60, 4, 20).gameObject, Enemy("Gun1", 60, 2.5f, 20).gameObject };
 		foreach (GameObject l_gun in l_boss.m_guns) l_gun.AddComponent<Animator>();
-		l_boss.m_shotPoints = new[] { Obj("GunPoint0", 59.5f, 4).transform, Obj("GunPoint1", 59.5f, 2.5f).transform };
+		l_boss.m_shotPoints = new[] { Obj("GunPoint0", 59.5f, 4, l_boss.m_guns[0].transform).transform, Obj("GunPoint1", 59.5f, 2.5f, l_boss.m_guns[1].transform).transform };
 		l_boss.m_shotPoints[0].rotation = l_boss.m_shotPoints[1].rotation = Quaternion.Euler(0, 0, 90);
 		l_boss.m_projectile = ShotPrefab<ProjectileEnemyWhaterShooter>("BossShot", 4, "Enemy");
 		l_boss.m_boss1Lamp = Enemy("Lamp", 57, 1.2f, 3).gameObject;

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, null, null, parent);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation, null);
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null);
+		public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, null, null, parent);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation, null);
 
 		/// <summary>Taken away at the end of the frame; null is ignored.</summary>
