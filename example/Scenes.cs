@@ -141,15 +141,22 @@ public static class Scenes
 		for (int i = 0; i < 3; i++) l_ui.m_medals[i] = Obj("Medal" + i, i, 0, l_ui.transform).AddComponent<Image>();
 	}
 
-	/// <summary>The side-view player, feet at its position, with its six shoot points and every weapon.</summary>
-	public static PlayerController SidePlayer(float x, float y)
+	/// <summary>The player's object, feet at its position: tag, trigger box, sprite, sound and controller.</summary>
+	static T PlayerObject<T>(float x, float y) where T : MonoBehaviour
 	{
 		GameObject l_player = Obj("Player", x, y);
 		l_player.tag = "Player";
 		Box(l_player, 0.8f, 1.6f, true, 0.8f);
 		Sprite(l_player, 0.8f, 1.6f);
 		l_player.AddComponent<AudioSource>();
-		PlayerController l_controller = l_player.AddComponent<PlayerController>();
+		return l_player.AddComponent<T>();
+	}
+
+	/// <summary>The side-view player, feet at its position, with its six shoot points and every weapon.</summary>
+	public static PlayerController SidePlayer(float x, float y)
+	{
+		PlayerController l_controller = PlayerObject<PlayerController>(x, y);
+		GameObject l_player = l_controller.gameObject;
 		l_controller.m_moveSpeed = 5;
 		l_controller.jumpHeight = 0.25f;
 		l_controller.m_gravity = 0.75f;
@@ -247,12 +254,8 @@ public static class Scenes
 		GameUi();
 		RespawnPoint(0, 1, null);
 
-		GameObject l_player = Obj("Player", 0, 0.05f);
-		l_player.tag = "Player";
-		Box(l_player, 0.8f, 1.6f, true, 0.8f);
-		Sprite(l_player, 0.8f, 1.6f);
-		l_player.AddComponent<AudioSource>();
-		PlayerControllerBack l_controller = l_player.AddComponent<PlayerControllerBack>();
+		PlayerControllerBack l_controller = PlayerObject<PlayerControllerBack>(0, 0.05f);
+		GameObject l_player = l_controller.gameObject;
 		l_controller.m_moveSpeed = 4;
 		l_controller.m_jumpHeight = 0.25f;
 		l_controller.m_gravity = 0.75f;

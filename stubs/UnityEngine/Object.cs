@@ -2,10 +2,8 @@
 // read as null once destroyed, game objects with components, transforms in a hierarchy,
 // Instantiate, Destroy and the Find calls. The frame that drives them is in Engine.cs.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -78,8 +76,6 @@ namespace UnityEngine
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -96,17 +92,15 @@ namespace UnityEngine
 			m_components.Add(component);
 		}
 
-		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-		public Component AddComponent(Type type)
+		public T AddComponent<T>() where T : Component
 		{
-			Component l_component = (Component)Activator.CreateInstance(type, true);
+			T l_component = (T)Activator.CreateInstance(typeof(T), true);
 			Attach(l_component);
 			return l_component;
 		}
 
 		public T GetComponent<T>() => (T)(object)m_components.FirstOrDefault(c => c is T && !c.m_destroyed);
-		public T[] GetComponents<T>() => m_components.Where(c => c is T && !c.m_destroyed).Cast<T>().ToArray();
+		internal T[] GetComponents<T>() => m_components.Where(c => c is T && !c.m_destroyed).Cast<T>().ToArray();
 
 		/// <summary>This object's components first, then its children's, depth first.</summary>
 		public T[] GetComponentsInChildren<T>() => transform.SelfAndDescendants().SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
@@ -167,14 +161,14 @@ namespace UnityEngine
 	}
 
 	/// <summary>Position, rotation and scale relative to the parent; a child moves, turns and mirrors with it.</summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform m_parent;
 		internal readonly List<Transform> m_children = new List<Transform>();
 		Quaternion m_localRotation = Quaternion.identity;
 
 		public Vector3 localPosition;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform parent
 		{
@@ -191,7 +185,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform value) => parent = value;
 
 		/// <summary>Sets the parent keeping the local values, so the child moves to its place under it.</summary>
 		internal void SetLocalParent(Transform value)
@@ -200,16 +193,13 @@ namespace UnityEngine
 			m_parent = value;
 			m_parent.m_children.Add(this);
 		}
-		public Transform root => m_parent == null ? this : m_parent.root;
-		public int childCount => m_children.Count;
-		public Transform GetChild(int index) => m_children[index];
-		public IEnumerator GetEnumerator() => m_children.ToList().GetEnumerator();
+		internal Transform root => m_parent == null ? this : m_parent.root;
 
 		internal IEnumerable<Transform> SelfAndDescendants() => new[] { this }.Concat(m_children.SelectMany(c => c.SelfAndDescendants()));
 
 		public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value.Normalized(); }
-		public Vector3 localEulerAngles { get => m_localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles => m_localRotation.eulerAngles;
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		public Vector3 position
 		{
@@ -224,8 +214,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale => m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * new Vector3(0, 1, 0);
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
