@@ -217,7 +217,7 @@ public static class Scenes
 		CameraController l_camera = SideCamera(6, 0, 66);
 		Block("Ground1", -2, 20, 0, 2, Solid);
 		Block("Ground2", 22, 68, 0, 2, Solid);
-		Block("Platform", 7, 11, 2.4f, 0.04f, OneWay);
+		Block("Platform", 7, 11, 2.4f, 0.02f, OneWay);
 		GameUi();
 		SidePlayer(2, 0.05f);
 		for (int x = 3; x < 64; x += 4) RespawnPoint(x == 19 ? 17 : x, 1, l_camera.LeftBorder);
