@@ -237,7 +237,7 @@ public static class Scenes
 		l_boss.m_deathEffect = EffectPrefab<EnemyDeathEffect>("BossExplosion");
 		l_boss.m_expPoints = new[] { Obj("ExplosionPoint0", 60, 4).transform, Obj("ExplosionPoint1", 60, 1).transform };
 		l_boss.m_playerExternalJumpPoint = Obj("ExitJump", 57, 0).transform;
-		l_boss.m_playerExternalDist = Obj("Exit", 61, 0).transform;
+		l_boss.m_playerExternalDist = Obj("ExitPoint", 61, 0).transform;
 	}
 
 	/// <summary>
