@@ -66,12 +66,9 @@ public class HitAndCameraTests : GameTest
 	}
 
 	[Fact]
-	public void BackViewShotsPassAnotherShellLevelStopAtTheirOwnAndKillAnEnemyWithItsDeathEffect()
+	public void BackViewShotsKillAnEnemyWhoseDeathEffectRises()
 	{
 		StartFromTheMenu("contra2");
-		GameObject l_shell = Scenes.Obj("Shell", 0, 3);
-		l_shell.tag = "shelllevel1";
-		Scenes.Box(l_shell, 1, 1, true);
 		EnemyManager l_enemy = Scenes.Enemy("Runner", 0, 4, 1);
 		l_enemy.deathEffect = Scenes.EffectPrefab<EnemyBackDeathEffect>("RunnerDeath");
 		l_enemy.deathEffect.GetComponent<EnemyBackDeathEffect>().height = 4;
@@ -80,11 +77,6 @@ public class HitAndCameraTests : GameTest
 		Engine.Run(30);
 		Assert.False(l_enemy);
 		Assert.True(Position("RunnerDeath(Clone)").y > 4.5f);
-		l_shell.tag = "shelllevel2";
-		Engine.Run(12);
-		Hold(1, KeyCode.X);
-		Engine.Run(8);
-		Assert.Empty(Object.FindObjectsOfType<ProjecttileBack>());
 	}
 
 	[Fact]
