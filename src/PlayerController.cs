@@ -462,6 +462,11 @@ public class PlayerController : MonoBehaviour
 	/// Finds how far the ray can go without a hit by shortening it one pixelSize at a time. The
 	/// length never drops below pixelSize; if that still hits, it returns 0 after 100 tries.
 	/// </summary>
+	/// <summary>The nearer of the clear distances from two corners.</summary>
+	float ShortestDistance(Vector2 firstOrigin, Vector2 secondOrigin, Vector2 direction, float distance, LayerMask layer)
+	{
+		return Mathf.Min(CheckCollisionDistance(firstOrigin, direction, distance, layer), CheckCollisionDistance(secondOrigin, direction, distance, layer));
+	}
 	float CheckCollisionDistance(Vector2 raycastOrigin, Vector2 direction, float distance, LayerMask layer)
 	{
 		int l_maxIterations = 0;
@@ -537,9 +542,7 @@ public class PlayerController : MonoBehaviour
 			if (CheckCollision(botLeft, Vector2.down, Mathf.Abs(vsp), solid)
 				|| CheckCollision(botRight, Vector2.down, Mathf.Abs(vsp), solid))
 			{
-				float shortestDistanceLeft = CheckCollisionDistance(botLeft, Vector2.down, Mathf.Abs(vsp), solid);
-				float shortestDistanceRight = CheckCollisionDistance(botRight, Vector2.down, Mathf.Abs(vsp), solid);
-				vsp = -Mathf.Min(shortestDistanceLeft, shortestDistanceRight);
+				vsp = -ShortestDistance(botLeft, botRight, Vector2.down, Mathf.Abs(vsp), solid);
 				transform.position = new Vector2(transform.position.x, transform.position.y + vsp + (pixelSize / 2));
 				vsp = 0;
 			}
@@ -551,9 +554,7 @@ public class PlayerController : MonoBehaviour
 			if (CheckCollision(botLeft, Vector2.down, Mathf.Abs(vsp), oneway)
 				|| CheckCollision(botRight, Vector2.down, Mathf.Abs(vsp), oneway))
 			{
-				float shortestDistanceLeft = CheckCollisionDistance(botLeft, Vector2.down, Mathf.Abs(vsp), oneway);
-				float shortestDistanceRight = CheckCollisionDistance(botRight, Vector2.down, Mathf.Abs(vsp), oneway);
-				vsp = -Mathf.Min(shortestDistanceLeft, shortestDistanceRight);
+				vsp = -ShortestDistance(botLeft, botRight, Vector2.down, Mathf.Abs(vsp), oneway);
 				transform.position = new Vector2(transform.position.x, transform.position.y + vsp + (pixelSize / 2));
 				vsp = 0;
 			}
@@ -563,9 +564,7 @@ public class PlayerController : MonoBehaviour
 			if (CheckCollision(topLeft, Vector2.up, vsp, solid)
 				|| CheckCollision(topRight, Vector2.up, vsp, solid))
 			{
-				float shortestDistanceLeft = CheckCollisionDistance(topLeft, Vector2.up, vsp, solid);
-				float shortestDistanceRight = CheckCollisionDistance(topRight, Vector2.up, vsp, solid);
-				vsp = Mathf.Min(shortestDistanceLeft, shortestDistanceRight);
+				vsp = ShortestDistance(topLeft, topRight, Vector2.up, vsp, solid);
 				transform.position = new Vector2(transform.position.x, transform.position.y + vsp - (pixelSize / 2));
 				vsp = 0;
 			}
@@ -576,9 +575,7 @@ public class PlayerController : MonoBehaviour
 		{
 			if (CheckCollision(topRight, Vector2.right, hsp, solid) || CheckCollision(botRight, Vector2.right, hsp, solid))
 			{
-				float shortestDistanceTop = CheckCollisionDistance(topRight, Vector2.right, hsp, solid);
-				float shortestDistanceBot = CheckCollisionDistance(botRight, Vector2.right, hsp, solid);
-				hsp = Mathf.Min(shortestDistanceTop, shortestDistanceBot);
+				hsp = ShortestDistance(topRight, botRight, Vector2.right, hsp, solid);
 				transform.position = new Vector2(transform.position.x + hsp - (pixelSize / 2), transform.position.y);
 				hsp = 0;
 			}
@@ -588,9 +585,7 @@ public class PlayerController : MonoBehaviour
 			if (CheckCollision(topLeft, Vector2.left, Mathf.Abs(hsp), solid)
 				|| CheckCollision(botLeft, Vector2.left, Mathf.Abs(hsp), solid))
 			{
-				float shortestDistanceTop = CheckCollisionDistance(topLeft, Vector2.left, Mathf.Abs(hsp), solid);
-				float shortestDistanceBot = CheckCollisionDistance(botLeft, Vector2.left, Mathf.Abs(hsp), solid);
-				hsp = -Mathf.Min(shortestDistanceTop, shortestDistanceBot);
+				hsp = -ShortestDistance(topLeft, botLeft, Vector2.left, Mathf.Abs(hsp), solid);
 				transform.position = new Vector2(transform.position.x + hsp + (pixelSize / 2), transform.position.y);
 				hsp = 0;
 			}

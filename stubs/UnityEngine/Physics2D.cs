@@ -180,18 +180,17 @@ namespace UnityEngine
 					if (l_a.gameObject != l_b.gameObject && (l_a.isTrigger || l_b.isTrigger) && Overlap(l_a, l_b)) l_touching.Add((l_a, l_b));
 				}
 			}
-			foreach ((Collider2D a, Collider2D b) in s_touching.Where(p => !l_touching.Contains(p) && !l_touching.Contains((p.Item2, p.Item1))).ToList())
+			// The colliders keep their order from frame to frame, so a pair is always stored the same way round.
+			foreach ((Collider2D a, Collider2D b) in s_touching.Where(p => !l_touching.Contains(p)).ToList())
 			{
 				if (a && b) Engine.SendTrigger(a, b, "OnTriggerExit2D");
 			}
-			HashSet<(Collider2D, Collider2D)> l_before = new HashSet<(Collider2D, Collider2D)>(s_touching);
-			s_touching.Clear();
 			foreach ((Collider2D a, Collider2D b) in l_touching)
 			{
-				s_touching.Add((a, b));
-				bool l_stay = l_before.Contains((a, b)) || l_before.Contains((b, a));
-				if (a && b) Engine.SendTrigger(a, b, l_stay ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+				if (a && b) Engine.SendTrigger(a, b, s_touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 			}
+			s_touching.Clear();
+			s_touching.UnionWith(l_touching);
 		}
 
 		static void PushOut(Rigidbody2D body, Collider2D own, Collider2D solid)
