@@ -177,6 +177,8 @@ public static class Scenes
 		l_controller.m_ProjectileS = l_spread.gameObject;
 		ProjectileLaserShell l_laser = Engine.Prefab(new GameObject("ShellL")).AddComponent<ProjectileLaserShell>();
 		l_laser.projectile = ShotPrefab<Projecttile>("Beam", 16);
+		l_laser.projectilesCount = 3;
+		l_laser.delay = 0.09f;
 		l_controller.m_ProjectileL = l_laser.gameObject;
 		l_controller.m_deathEffect = EffectPrefab<playerDeathEffect>("PlayerDeath");
 		return l_controller;

@@ -458,15 +458,15 @@ public class PlayerController : MonoBehaviour
 	{
 		return Physics2D.Raycast(raycastOrigin, direction, distance, layer);
 	}
-	/// <summary>
-	/// Finds how far the ray can go without a hit by shortening it one pixelSize at a time. The
-	/// length never drops below pixelSize; if that still hits, it returns 0 after 100 tries.
-	/// </summary>
 	/// <summary>The nearer of the clear distances from two corners.</summary>
 	float ShortestDistance(Vector2 firstOrigin, Vector2 secondOrigin, Vector2 direction, float distance, LayerMask layer)
 	{
 		return Mathf.Min(CheckCollisionDistance(firstOrigin, direction, distance, layer), CheckCollisionDistance(secondOrigin, direction, distance, layer));
 	}
+	/// <summary>
+	/// Finds how far the ray can go without a hit by shortening it one pixelSize at a time. The
+	/// length never drops below pixelSize; if that still hits, it returns 0 after 100 tries.
+	/// </summary>
 	float CheckCollisionDistance(Vector2 raycastOrigin, Vector2 direction, float distance, LayerMask layer)
 	{
 		int l_maxIterations = 0;

@@ -1088,8 +1088,8 @@ public class PlayerControllerBack : MonoBehaviour
                     }
                     m_shootDelayCounter = m_shootDelay;
                 }
-                //M
-                if (currentProjectile == m_ProjectileM)
+                //M, R and L
+                if (currentProjectile == m_ProjectileM || currentProjectile == m_ProjectileR || currentProjectile == m_ProjectileL)
                 {
                     Debug.Log("projectileM");
                     if (currentProjectile != null)

@@ -47,6 +47,7 @@ public class jawsLevel8 : MonoBehaviour {
 		// alive.
 		if (m_currentProjectile == null){
 			m_currentProjectile = Instantiate(m_projectile, transform.position, transform.rotation) as GameObject;
+			m_shot = true;
 		}
 	}
 

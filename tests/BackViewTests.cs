@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -88,6 +89,27 @@ public class BackViewTests : GameTest
 			Object.Destroy(l_shot.gameObject);
 			Engine.Run(12);
 		}
+	}
+
+	[Fact]
+	public void EachWeaponFiresInTheBackViewAndTheSpreadFansOutEvenWhileDucking()
+	{
+		PlayerControllerBack l_player = LoadBackView();
+		foreach ((int type, string shot) in new[] { (0, "ShotR(Clone)"), (1, "ShotM(Clone)"), (2, "ShotF(Clone)"), (4, "ShotL(Clone)") })
+		{
+			l_player.ChangeWeapon(type);
+			Engine.Run(12);
+			Hold(1, KeyCode.X);
+			Engine.Frame();
+			ProjecttileBack l_shot = Assert.Single(Object.FindObjectsOfType<ProjecttileBack>());
+			Assert.Equal(shot, l_shot.name);
+			Object.Destroy(l_shot.gameObject);
+		}
+		l_player.ChangeWeapon(3);
+		Hold(12, KeyCode.DownArrow);
+		Hold(1, KeyCode.DownArrow, KeyCode.X);
+		Hold(1, KeyCode.DownArrow);
+		Assert.Equal(new[] { -30, -15, 0, 15, 30 }, Object.FindObjectsOfType<ProjecttileBack>().Select(ShotAngle).OrderBy(a => a));
 	}
 
 	[Fact]

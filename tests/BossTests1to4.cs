@@ -212,6 +212,8 @@ public class BossTests1to4 : GameTest
 		(l_boss.m_player, l_boss.m_playerExternalDist, l_boss.m_elevationTube) = (l_sidePlayer, l_exit, l_tube);
 		GameObject l_headsObject = Scenes.Obj("Heads", 0, 5);
 		l_headsObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+		Scenes.Box(l_headsObject, 0.2f, 0.2f, true, 2);
+		foreach (int l_side in new[] { -2, 4 }) Scenes.Box(Scenes.Obj("Turn", l_side, 7), 0.2f, 1, true).tag = "Finish";
 		boss4Head l_heads = l_headsObject.AddComponent<boss4Head>();
 		l_heads.m_arrayLamp = new[] { Lamp(3), Lamp(4) };
 		l_heads.m_arrayCanon = new[] { Cannon(-5).gameObject };
@@ -236,6 +238,7 @@ public class BossTests1to4 : GameTest
 		l_area.m_wingJumperObject = l_wingPrefab;
 		l_heads.m_respawn1 = l_area.gameObject;
 		l_boss.m_head = l_headsObject;
+		Object.FindObjectOfType<saveDataObject>().m_currentWeaponType = 10;
 		Engine.Run(2);
 		Transform l_player = Object.FindObjectOfType<PlayerController>().transform;
 		Assert.Null(Object.FindObjectOfType<PlayerControllerBack>());
@@ -260,11 +263,11 @@ public class BossTests1to4 : GameTest
 		Engine.Run(6);
 		Assert.Equal(new[] { l_heads.m_head1, l_heads.m_head2 }.Select(h => Vector3.Scale(h.transform.position, new Vector3(-1, 1, 1))), Object.FindObjectsOfType<EnemyManager>().Where(e => e.name == "HeadCopy(Clone)").Select(e => e.transform.position));
 
-		// A copy goes with its head; the last head's death clears the fight.
-		l_heads.m_head1.GetComponent<EnemyManager>().Die();
+		// The heads patrol over the player, who shoots up: a copy goes with its head; the last head's death clears the fight.
+		for (int i = 0; i < 600 && l_heads.m_head1 != null; i++) Hold(1, KeyCode.UpArrow, KeyCode.X);
 		Engine.Run(2);
 		Assert.Equal(new[] { "Head2", "HeadCopy(Clone)" }, Object.FindObjectsOfType<EnemyManager>().Select(e => e.name));
-		l_heads.m_head2.GetComponent<EnemyManager>().Die();
+		for (int i = 0; i < 600 && l_heads.m_head2 != null; i++) Hold(1, KeyCode.UpArrow, KeyCode.X);
 		Engine.Run(2);
 		Assert.Empty(Object.FindObjectsOfType<EnemyManager>());
 		Assert.Null(GameObject.Find("WingArea"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CnControls;
 using UnityEngine;
@@ -199,5 +200,17 @@ public class PlayerTests : GameTest
 		l_player.ChangeWeapon(4);
 		Rigidbody2D l_beam = Assert.Single(Fire(10));
 		Assert.Equal(("Beam(Clone)", (16, 0)), (l_beam.gameObject.name, Heading(l_beam)));
+
+		// The beam's other two parts leave the shell's pose one delay (6 frames) apart, then the shell goes.
+		List<int> l_partFrames = new List<int>();
+		HashSet<Rigidbody2D> l_parts = new HashSet<Rigidbody2D> { l_beam };
+		for (int i = 0; i < 30; i++)
+		{
+			Engine.Frame();
+			foreach (Rigidbody2D l_part in Shots().Where(l_parts.Add)) l_partFrames.Add(i);
+		}
+		Assert.Equal(new[] { 3, 9 }, l_partFrames);
+		Assert.All(l_parts, p => Assert.Equal((16, 0), Heading(p)));
+		Assert.Null(GameObject.Find("ShellL(Clone)"));
 	}
 }

@@ -96,7 +96,9 @@ public class SideEnemyTests : GameTest
 		l_water.m_shotPoint = l_water.transform;
 		Enemy<jawsLevel8>("Jaws", 5, 6).m_projectile = Shot("Jaws");
 
-		HashSet<Rigidbody2D> l_shots = Shots(200);
+		// Three open phases of the jaws, one shot each.
+		HashSet<Rigidbody2D> l_shots = Shots(560);
+		Assert.Equal(3, l_shots.Count(s => s.name == "Jaws(Clone)"));
 
 		string[] l_shooters = { "AimedGunBox", "AimedShooter", "AimedTurret", "GunShooter", "Jaws", "WaterShooter" };
 		Assert.Equal(l_shooters, l_shots.Select(s => s.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n));
@@ -244,14 +246,17 @@ public class SideEnemyTests : GameTest
 	}
 
 	[Fact]
-	public void RunnerSpawnerKeepsAtMostSixRunnersAlive()
+	public void RunnerSpawnerKeepsAtMostSixRunnersAliveThatShootFromInViewAndDieToShots()
 	{
 		Stage();
 		RespawnEnemyRunner l_spawner = Scenes.Obj("RunnerSpawner", 6, 0.5f).AddComponent<RespawnEnemyRunner>();
 		l_spawner.m_RunnerObject = Runner(0).gameObject;
+		l_spawner.m_RunnerObject.tag = "Enemy";
+		l_spawner.m_RunnerObject.AddComponent<EnemyManager>().health = 2;
 		l_spawner.m_delayRunner = 0.05f;
 		l_spawner.m_countOnCycle = 100;
 		l_spawner.m_invisibleFlag = true;
+		l_spawner.m_shooterFlag = true;
 
 		Engine.Run(60);
 		EnemyRunner[] l_runners = Object.FindObjectsOfType<EnemyRunner>();
@@ -261,5 +266,11 @@ public class SideEnemyTests : GameTest
 		Object.Destroy(l_runners[1].gameObject);
 		Engine.Run(30);
 		Assert.Equal(6, Object.FindObjectsOfType<EnemyRunner>().Length);
+
+		// Spawned inside the view, they are seen: they shoot, and the ducking player's shots kill them.
+		Assert.Contains(Shots(120), s => s.name == "RunnerShot(Clone)");
+		Hold(120, KeyCode.DownArrow, KeyCode.X);
+		Assert.All(l_runners, r => Assert.True(r == null));
+		Assert.Empty(Engine.exceptions);
 	}
 }

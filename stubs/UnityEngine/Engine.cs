@@ -77,20 +77,16 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		/// <summary>One frame of 1/60 s: Start, FixedUpdate, physics, Update, visibility, destroys, a scene load.</summary>
+		/// <summary>One frame of 1/60 s: Start, FixedUpdate, physics, Update, Start of what the frame made, visibility, destroys, a scene load.</summary>
 		public static void Frame()
 		{
 			Time.frameCount++;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour l_script in Scripts().Where(s => !s.m_started).ToList())
-			{
-				if (!Runs(l_script) || l_script.m_started) continue;
-				l_script.m_started = true;
-				Send(l_script, "Start");
-			}
+			StartWaiting();
 			Call("FixedUpdate");
 			Physics2D.Step();
 			Call("Update");
+			StartWaiting();
 			UpdateVisibility();
 			while (s_pendingDestroys.Count > 0)
 			{
@@ -107,6 +103,21 @@ namespace UnityEngine
 				string l_scene = s_pendingScene;
 				s_pendingScene = null;
 				LoadScene(l_scene);
+			}
+		}
+
+		/// <summary>Starts every script not started yet, until none waits: what a Start makes starts in the same pass.</summary>
+		static void StartWaiting()
+		{
+			List<MonoBehaviour> l_waiting;
+			while ((l_waiting = Scripts().Where(s => !s.m_started).ToList()).Count > 0)
+			{
+				foreach (MonoBehaviour l_script in l_waiting)
+				{
+					if (!Runs(l_script) || l_script.m_started) continue;
+					l_script.m_started = true;
+					Send(l_script, "Start");
+				}
 			}
 		}
 
