@@ -6,11 +6,14 @@ public class AdMob : MonoBehaviour {
     private void Start()
     {
         m_loadShowStart = false;
-        Initialize();
         // Only one instance should persist across scenes; any later copy destroys its own object
         // here.
         if (FindObjectsOfType(GetType()).Length > 1)
+        {
             Destroy(gameObject);
+            return;
+        }
+        Initialize();
         DontDestroyOnLoad(this);
         Load();
     }

@@ -38,7 +38,11 @@ public class EnemyGunBox : MonoBehaviour
         m_downVisionFlag = false;
         currentHealth = 8;
         m_isOpen = false;
-        player = FindObjectOfType<PlayerController>().transform;
+        PlayerController playerController = FindObjectOfType<PlayerController>();
+        if (playerController != null)
+        {
+            player = playerController.transform;
+        }
         animator = GetComponent<Animator>();
         m_visible = false;
         shootDelay = 0.7f;
@@ -134,7 +138,11 @@ public class EnemyGunBox : MonoBehaviour
         else
         {
             // The player reference is looked up again each frame until it is found.
-            player = FindObjectOfType<PlayerController>().transform;
+            PlayerController playerController = FindObjectOfType<PlayerController>();
+            if (playerController != null)
+            {
+                player = playerController.transform;
+            }
         }
     }
 
@@ -318,7 +326,7 @@ public class EnemyGunBox : MonoBehaviour
                 currentShootPoint = shootPoints[5];
                 break;
             case 7:
-                angle = 160;
+                angle = 150;
                 currentShootPoint = shootPoints[6];
                 break;
             case 8:

@@ -117,7 +117,7 @@ public class EnemyJumper : MonoBehaviour
     private void CalculateShootPoint()
     {
         m_currentShootPoint = transform;
-        m_rot = Quaternion.Euler(transform.rotation.x, transform.rotation.y, m_shootAngle);
+        m_rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, m_shootAngle);
     }
 
     private void OnTriggerEnter2D(Collider2D other)

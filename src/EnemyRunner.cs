@@ -35,9 +35,8 @@ public class EnemyRunner : MonoBehaviour {
         m_delayShoot = 2.3f;
         myBody = GetComponent<Rigidbody2D>();
         myAnimator = GetComponent<Animator>();
-        // FindObjectOfType is dereferenced in the same expression. The null check that follows
-        // applies to the stored GameObject.
-        m_playerController = FindObjectOfType<PlayerController>().gameObject;
+        PlayerController playerController = FindObjectOfType<PlayerController>();
+        m_playerController = playerController != null ? playerController.gameObject : null;
         if (m_playerController == null)
         {
             Destroy(gameObject);
@@ -46,8 +45,8 @@ public class EnemyRunner : MonoBehaviour {
 	
     /// <summary>
     /// Timing with m_delayShoot = 2.3: a burst starts once the counter passes 2.3, and the counter
-    /// is then reset to 0. Shot one fires in 0.256..0.2875 s and shot two in 0.575..0.767 s. The
-    /// burst ends after 0.767 s.
+    /// is then reset to 0. Shot one fires on the first frame past 0.256 s and shot two in
+    /// 0.575..0.767 s. The burst ends after 0.767 s.
     /// </summary>
     private void Shoot()
     {
@@ -64,9 +63,7 @@ public class EnemyRunner : MonoBehaviour {
             m_fire = false;
             m_countShoot = 0;
         }
-        // The windows are narrow. At a low frame rate a frame can fall outside a window and that
-        // shot is skipped.
-        if ((m_countDelayShoot > (m_delayShoot / 9)) && (m_countDelayShoot < (m_delayShoot / 8)) && m_fire && (m_countShoot < 1))
+        if ((m_countDelayShoot > (m_delayShoot / 9)) && m_fire && (m_countShoot < 1))
         {
             m_countShoot++;
             Instantiate(m_Projectile, m_shootPoint.position, m_shootPoint.rotation);

@@ -117,7 +117,7 @@ public class EnemyShooter : MonoBehaviour
 
             currentShootPoint = shootPoints[0];
         }
-        rot = Quaternion.Euler(transform.rotation.x, transform.rotation.y, shootAngle);
+        rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, shootAngle);
     }
 
     private void Shoot()

@@ -160,7 +160,7 @@ public class EnemyTurret : MonoBehaviour
                 break;
 
         }
-        rot = Quaternion.Euler(transform.rotation.x, transform.rotation.y, r);
+        rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, r);
     }
 
     /// <summary>

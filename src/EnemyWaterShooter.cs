@@ -49,8 +49,8 @@ public class EnemyWaterShooter : MonoBehaviour
             m_fire = false;
             m_myAnimator.SetBool("fire", false);
         }
-        // One projectile fires between 2.3/9 ≈ 0.256 s and 2.3/8 ≈ 0.2875 s after the fire frame.
-        if ((m_countDelayShoot > (m_delayShoot / 9)) && (m_countDelayShoot < (m_delayShoot / 8)) && (m_countShot == 0))
+        // One projectile fires on the first frame past 2.3/9 ≈ 0.256 s after the fire frame.
+        if ((m_countDelayShoot > (m_delayShoot / 9)) && (m_countShot == 0))
         {
             m_countShot++;
             Instantiate(m_projectile, m_shotPoint.position, m_shotPoint.rotation);
@@ -78,7 +78,11 @@ public class EnemyWaterShooter : MonoBehaviour
             else
             {
                 m_active = true;
-                m_player = FindObjectOfType<PlayerController>().gameObject;
+                PlayerController playerController = FindObjectOfType<PlayerController>();
+                if (playerController != null)
+                {
+                    m_player = playerController.gameObject;
+                }
             }
             if (m_active)
             {

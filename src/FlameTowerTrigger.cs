@@ -25,9 +25,8 @@ public class FlameTowerTrigger : MonoBehaviour
 	{
 		if(m_visible == true)
 		{
-			// Throws if no PlayerController exists, since .gameObject is read before the null
-			// check below.
-			GameObject m_player = FindObjectOfType<PlayerController>().gameObject;
+			PlayerController playerController = FindObjectOfType<PlayerController>();
+			GameObject m_player = playerController != null ? playerController.gameObject : null;
 			
 			// Cleared each frame so the flag drops as soon as the player leaves the column.
 			m_flame = false;

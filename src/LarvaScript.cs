@@ -35,7 +35,11 @@ public class LarvaScript : MonoBehaviour
 	void Update () 
 	{	
 		if(m_player == null)
-			m_player = FindObjectOfType<PlayerController>().gameObject;
+		{
+			PlayerController playerController = FindObjectOfType<PlayerController>();
+			if(playerController != null)
+				m_player = playerController.gameObject;
+		}
 		else
 		{
 			if(m_delayMove <= m_delayMoveCount)
@@ -49,31 +53,30 @@ public class LarvaScript : MonoBehaviour
 					// Cross-axis velocity is quartered, so a prior 3 units per second falls to
 					// 0.75.
 					m_myBody.velocity = new Vector2(-1 * m_speed, m_myBody.velocity.y / 4);	
-					// These quaternions are built from raw components, not Euler angles.
-					transform.rotation = new Quaternion(0f,0f,0f,0f);
+					transform.rotation = Quaternion.Euler(0f,0f,0f);
 					m_direction = 1;
 				}
 				else if((m_player.transform.position.x > transform.position.x) && (m_direction != 2 && m_direction != 1))
 				{
-					transform.rotation = new Quaternion(0f,0f,180f,0f);
+					transform.rotation = Quaternion.Euler(0f,0f,180f);
 					m_direction = 2;
 					m_myBody.velocity = new Vector2(m_speed, m_myBody.velocity.y / 4);	
 				}
 				else if((m_player.transform.position.y > transform.position.y) && (m_direction != 3 && m_direction != 4))
 				{
-					transform.rotation = new Quaternion(0f,0f,270f,0f);
+					transform.rotation = Quaternion.Euler(0f,0f,270f);
 					m_direction = 3;
 					m_myBody.velocity = new Vector2(m_myBody.velocity.x / 4, m_speed);	
 				}
 				else if((m_player.transform.position.y < transform.position.y) && (m_direction != 4 && m_direction != 3))
 				{
-					transform.rotation = new Quaternion(0f,0f,90f,0f);
+					transform.rotation = Quaternion.Euler(0f,0f,90f);
 					m_direction = 4;
 					m_myBody.velocity = new Vector2(m_myBody.velocity.x / 4, -1 * m_speed);	
 				}
 				else
 				{
-					transform.rotation = new Quaternion(0f,0f,90f,0f);
+					transform.rotation = Quaternion.Euler(0f,0f,90f);
 					m_direction = 4;
 					m_myBody.velocity = new Vector2(m_myBody.velocity.x / 4, -1 * m_speed);
 				}

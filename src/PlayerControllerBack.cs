@@ -650,7 +650,7 @@ public class PlayerControllerBack : MonoBehaviour
             }
         }
 
-        m_rot = Quaternion.Euler(transform.rotation.x, transform.rotation.y, l_angle);
+        m_rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, l_angle);
     }
     /// <summary>
     /// Shoot point 0 is used when standing and point 1 when ducking, so at least two shoot points
@@ -903,7 +903,7 @@ public class PlayerControllerBack : MonoBehaviour
                 {
                     vsp = shortestDistanceRight;
                 }
-                transform.position = new Vector2(transform.position.x, transform.position.y + vsp + (pixelSize / 2));
+                transform.position = new Vector2(transform.position.x, transform.position.y + vsp - (pixelSize / 2));
                 vsp = 0;
             }
 
@@ -946,7 +946,7 @@ public class PlayerControllerBack : MonoBehaviour
                 {
                     hsp = -shortestDistanceRight;
                 }
-                transform.position = new Vector2(transform.position.x - hsp + (pixelSize / 2), transform.position.y);
+                transform.position = new Vector2(transform.position.x + hsp + (pixelSize / 2), transform.position.y);
                 hsp = 0;
             }
         }

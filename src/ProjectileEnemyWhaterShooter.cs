@@ -47,9 +47,9 @@ public class ProjectileEnemyWhaterShooter : MonoBehaviour
                     {
                         // Fragment headings are fixed z angles, independent of this shell's own
                         // heading.
-                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, 40));
-                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, 0));
-                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, -40));
+                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, 40));
+                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, 0));
+                        Instantiate(m_partProjectile, transform.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, -40));
                     }
                 }
                 // Without m_expl the shell still vanishes at the point, with no burst or

@@ -24,6 +24,7 @@ public class RespawnEnemyRunner : MonoBehaviour {
 	public bool m_invisibleFlag = false;
 	private bool m_visible;
 	private bool m_active;
+	private bool m_switchedOff;
 
 	public Transform[] m_StartPointsActive;
 	public Transform[] m_StopPointsActive;
@@ -44,6 +45,7 @@ public class RespawnEnemyRunner : MonoBehaviour {
 
 	public void active(bool active){
 		m_active = active;
+		m_switchedOff = !active;
 	}
 
 	/// <summary>
@@ -72,7 +74,7 @@ public class RespawnEnemyRunner : MonoBehaviour {
 			// same index.
 			if (m_StartPointsActive != null && m_StopPointsActive != null && m_StartPointsActive.Length >= (m_indexPointsActive + 1) && m_StartPointsActive [m_indexPointsActive] != null) {
 				if (m_StartPointsActive [m_indexPointsActive].position.x < m_cameraController.transform.position.x && m_StopPointsActive [m_indexPointsActive].position.x > m_cameraController.transform.position.x) {
-					m_active = true;
+					m_active = !m_switchedOff;
 				} else if (m_StopPointsActive [m_indexPointsActive].position.x < m_cameraController.transform.position.x && m_StartPointsActive.Length > m_indexPointsActive + 1) {
 					m_indexPointsActive++;
 					m_active = false;

@@ -48,9 +48,9 @@ public class boss2CannonElement : MonoBehaviour {
 			// Three spread shots at 140, 180 and 220 degrees, only when exactly three shoot points
 			// are set.
 			if (m_shootPoints.Length == 3) {
-				Instantiate (basicProjectile, m_shootPoints [0].position, Quaternion.Euler (transform.rotation.x, transform.rotation.y, 140.0f));
-				Instantiate (basicProjectile, m_shootPoints [1].position, Quaternion.Euler (transform.rotation.x, transform.rotation.y, 180.0f));
-				Instantiate (basicProjectile, m_shootPoints [2].position, Quaternion.Euler (transform.rotation.x, transform.rotation.y, 220.0f));
+				Instantiate (basicProjectile, m_shootPoints [0].position, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 140.0f));
+				Instantiate (basicProjectile, m_shootPoints [1].position, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 180.0f));
+				Instantiate (basicProjectile, m_shootPoints [2].position, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 220.0f));
 			}
 		}
 	}

@@ -30,7 +30,8 @@ public class boss2eye : MonoBehaviour {
         // Throws at start if no PlayerController exists in the scene.
         m_player = FindObjectOfType<PlayerController>().transform;
         m_myBody = GetComponent<Rigidbody2D>();
-        movespeed = 100f;
+        // 100 units a second over 60 frames: about 1.7 units per second.
+        movespeed = 100f / 60f;
         m_shootAngle = 0;
         m_rot = new Quaternion(0, 0, 0, 0);
     }
@@ -53,7 +54,7 @@ public class boss2eye : MonoBehaviour {
     {
         // Only the z angle matters here; the x and y passed in are quaternion components, not
         // Euler angles.
-        m_rot = Quaternion.Euler(transform.rotation.x, transform.rotation.y, m_shootAngle);
+        m_rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, m_shootAngle);
     }
 
     private void CalculateDirection()
@@ -86,9 +87,8 @@ public class boss2eye : MonoBehaviour {
         }
         if (m_active)
         {
-            // Speed is scaled by deltaTime, so at 60 fps the velocity is about 1.7 units per
-            // second; the sign follows localScale.x.
-            m_myBody.velocity = new Vector2(movespeed * transform.localScale.x * Time.deltaTime, 0);
+            // The sign follows localScale.x.
+            m_myBody.velocity = new Vector2(movespeed * transform.localScale.x, 0);
             CalculateDirection();
             CalculateShootPoint();
             Shoot();

@@ -34,9 +34,9 @@ public class boss3ArmScript : MonoBehaviour{
 
     public void TakeDamage()
     {
-        // No dead flag, so hits in the same frame after Die can call Die again before destruction.
+        // Only the hit that brings health to zero calls Die, so later hits in the same frame do not.
         m_currentHealth--;
-        if (m_currentHealth <= 0)
+        if (m_currentHealth == 0)
         {
             Die();
         }
@@ -69,7 +69,7 @@ public class boss3ArmScript : MonoBehaviour{
 
     private void CalculateShootPoint()
     {
-        m_rot = Quaternion.Euler(m_partArm[4].transform.rotation.x, m_partArm[4].transform.rotation.y, m_shootAngle);
+        m_rot = Quaternion.Euler(m_partArm[4].transform.eulerAngles.x, m_partArm[4].transform.eulerAngles.y, m_shootAngle);
     }
 
     private void CalculateDirection()

@@ -76,8 +76,11 @@ public class boss4enemywing : MonoBehaviour {
 
         if (m_player == null)
         {
-            // Throws if no PlayerController exists, since transform is read from null.
-            m_player = FindObjectOfType<PlayerController>().transform;
+            PlayerController playerController = FindObjectOfType<PlayerController>();
+            if (playerController != null)
+            {
+                m_player = playerController.transform;
+            }
         }
 
         // Once a jump is queued the enemy never resumes walking.

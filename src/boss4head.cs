@@ -54,6 +54,7 @@ public class boss4Head : MonoBehaviour {
         movespeed = 1;
         m_active = false;
         m_myBody = GetComponent<Rigidbody2D>();
+        m_lastPosition = transform.position;
         if (m_head1 != null)
         {
             m_head1.GetComponent<SpriteRenderer>().sortingOrder = 0;

@@ -54,7 +54,8 @@ public class boss5Activate : MonoBehaviour {
 					m_door2.sortingOrder = 300;
 					m_door3.sortingOrder = 300;
 				}
-				m_player = GameObject.FindObjectOfType <PlayerController>().gameObject;
+				PlayerController playerController = GameObject.FindObjectOfType <PlayerController>();
+				m_player = playerController != null ? playerController.gameObject : null;
 				this.playerControl();
 				return;
 			} else {

@@ -162,7 +162,10 @@ public class boss6 : MonoBehaviour {
 	void Update () {
 		if (m_initialise == true) {
 			if(m_player == null){
-				m_player = GameObject.FindObjectOfType <PlayerController>().gameObject;
+				PlayerController playerController = GameObject.FindObjectOfType <PlayerController>();
+				if(playerController != null){
+					m_player = playerController.gameObject;
+				}
 			}
 			
 			//		if boss jumep or drop top to the ground

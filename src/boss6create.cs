@@ -118,7 +118,10 @@ public class boss6create : MonoBehaviour {
 					}
 				}
 			} else {
-				m_player = GameObject.FindObjectOfType <PlayerController>().gameObject;
+				PlayerController playerController = GameObject.FindObjectOfType <PlayerController>();
+				if (playerController != null) {
+					m_player = playerController.gameObject;
+				}
 				m_camera = GameObject.FindObjectOfType<CameraController> ().gameObject;
 			}
 		}

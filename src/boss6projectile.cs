@@ -51,7 +51,7 @@ public class boss6projectile : MonoBehaviour {
 		if (other.tag == "Player") {
 			Destroy (this.gameObject);
 		} else if (other.tag == "solid") {
-			myRigidBody.AddRelativeForce (Vector2.up * movespeed/2, ForceMode2D.Impulse);
+			myRigidBody.AddForce (Vector2.up * movespeed/2, ForceMode2D.Impulse);
 		}
 	}
 }

@@ -88,7 +88,7 @@ public class boss7_1 : MonoBehaviour {
 			Instantiate (m_deathEffect, this.transform.position, this.transform.rotation);
 		}
 
-		if (m_expPoints != null) {
+		if (m_expPoints != null && m_deathEffect != null) {
 			for(int j = 0; j < m_expPoints.Length; j++) {
 				Instantiate (m_deathEffect, m_expPoints[j].position, m_expPoints[j].rotation);
 			}

@@ -128,7 +128,10 @@ public class boss7create : MonoBehaviour {
 			}
 			else{
 				// Re-acquired when the player or camera is destroyed, for example on respawn.
-				m_player = FindObjectOfType<PlayerController>().gameObject;
+				PlayerController playerController = FindObjectOfType<PlayerController>();
+				if(playerController != null){
+					m_player = playerController.gameObject;
+				}
 				m_camera = FindObjectOfType<CameraController>().gameObject;
 			}
 		}

@@ -25,7 +25,10 @@ public class bridgeDestroy : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (m_player == null){
-			m_player = FindObjectOfType<PlayerController>().gameObject;
+			PlayerController playerController = FindObjectOfType<PlayerController>();
+			if (playerController != null){
+				m_player = playerController.gameObject;
+			}
 		}
 		else{
 			if (m_part != null){

@@ -27,13 +27,13 @@ public class railcarscript : MonoBehaviour {
 		m_player = FindObjectOfType<PlayerController>().gameObject;
 		if (m_player) {
 		}
-		// The sensor flag for the starting direction is preset, so the wall behind the cart does
+		// The sensor flag behind the starting direction is preset, so the wall behind the cart does
 		// not flip it at the start.
 		if (m_movespeed < 0.0f) {
-			m_sensoreLeft = true;
+			m_sensoreRight = true;
 		}
 		else{
-			m_sensoreRight = true;
+			m_sensoreLeft = true;
 		}
 		m_myBody = GetComponent<Rigidbody2D>();
 	}
@@ -59,7 +59,7 @@ public class railcarscript : MonoBehaviour {
 			// Multiplying by the x scale makes a mirrored cart move in its facing direction.
 			m_myBody.velocity = new Vector2 (m_movespeed * transform.localScale.x, m_myBody.velocity.y);
 			if(m_sensoreRight){
-				// The player is carried only while the sensor on the trailing side sees them.
+				// The player is carried only while the sensor on the leading side is seen.
 				if(m_visionSensoreLeft.getVision()){
 					MovingX();
 				}
@@ -81,8 +81,8 @@ public class railcarscript : MonoBehaviour {
 			// The player's feet must lie between the cart's bottom and top.
 			if (m_playerCollider.bounds.min.y <= gameObject.GetComponent<BoxCollider2D>().bounds.max.y) {
 				if(m_playerCollider.bounds.min.y > gameObject.GetComponent<BoxCollider2D>().bounds.min.y){
-					// Because of the OR, horizontal overlap is met by almost any position.
-					if(m_playerCollider.bounds.min.x >= gameObject.GetComponent<BoxCollider2D>().bounds.min.x || 
+					// The player's collider must lie within the cart's width.
+					if(m_playerCollider.bounds.min.x >= gameObject.GetComponent<BoxCollider2D>().bounds.min.x && 
 					   m_playerCollider.bounds.max.x <= gameObject.GetComponent<BoxCollider2D>().bounds.max.x){
 						m_player.transform.position = new Vector2 (m_player.transform.position.x + (transform.position.x - m_lastPositionX), m_player.transform.position.y);
 					}

@@ -32,9 +32,7 @@ public class respawnPlayer : MonoBehaviour {
 			if(m_visible){
 				respawnSensore sensore = m_respawnSensore.GetComponent<respawnSensore>();
 				if(sensore != null){
-					// Once the sensor reports false, visibility stays false until the object
-					// becomes visible again.
-					m_visible = sensore.isVisible();
+					return sensore.isVisible();
 				}
 			}
 		}

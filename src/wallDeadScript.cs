@@ -16,14 +16,20 @@ public class wallDeadScript : MonoBehaviour{
 		m_health = 5;
 		m_create = false;
 		m_animator = GetComponent<Animator> ();
-		m_player = FindObjectOfType<PlayerController> ().transform;
+		PlayerController playerController = FindObjectOfType<PlayerController> ();
+		if (playerController != null) {
+			m_player = playerController.transform;
+		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
 		if (m_player == null) {
-			m_player = FindObjectOfType<PlayerController> ().transform;
+			PlayerController playerController = FindObjectOfType<PlayerController> ();
+			if (playerController != null) {
+				m_player = playerController.transform;
+			}
 		} else {
 			if (m_create) {
 				m_animator.SetInteger ("status", 2);

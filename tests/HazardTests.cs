@@ -288,17 +288,15 @@ public class HazardTests : GameTest
 		Assert.Empty(Engine.exceptions);
 	}
 
-	[Fact]
-	public void TheRailCarStartsWhenThePlayerLandsOnItAndCarriesHimBetweenTheWalls()
+	/// <summary>A rail car at x 0 (deck top at 1, 2 wide) moving right at 3 between walls at -3 and 3.</summary>
+	static Transform RailCar()
 	{
 		Camera();
 		Scenes.Block("LeftWall", -5, -3, 2, 2, 10);
 		Scenes.Block("RightWall", 3, 5, 2, 2, 10);
 		Transform l_car = Seen("RailCar", 0, 0.6f).transform;
-		l_car.localScale = new Vector3(-1, 1, 1);
 		Scenes.Box(l_car.gameObject, 2, 1.2f, true);
-		Rigidbody2D l_body = l_car.gameObject.AddComponent<Rigidbody2D>();
-		l_body.gravityScale = 0;
+		l_car.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
 		l_car.gameObject.AddComponent<Animator>();
 		Deck(l_car, 1, 1);
 		railcarscript l_script = l_car.gameObject.AddComponent<railcarscript>();
@@ -306,16 +304,36 @@ public class HazardTests : GameTest
 		(l_script.m_leftSensore, l_script.m_rightSensore) = (Scenes.Obj("Sensor", -1.05f, 0.6f, l_car).transform, Scenes.Obj("Sensor", 1.05f, 0.6f, l_car).transform);
 		l_script.m_visionSensoreLeft = Seen("Vision", -1, 1, l_car).AddComponent<visionSensore>();
 		l_script.m_visionSensoreRight = Seen("Vision", 1, 1, l_car).AddComponent<visionSensore>();
+		return l_car;
+	}
+
+	[Fact]
+	public void TheRailCarStartsWhenThePlayerLandsOnItAndCarriesHimBetweenTheWalls()
+	{
+		Transform l_car = RailCar();
+		Rigidbody2D l_body = l_car.GetComponent<Rigidbody2D>();
 		Transform l_player = Scenes.SidePlayer(0, 3).transform;
 
 		Engine.Run(10);
 		Assert.Equal(0, l_car.position.x);
-		foreach ((int frames, int direction) in new[] { (30, -1), (50, 1), (60, -1) })
+		foreach ((int frames, int direction) in new[] { (30, 1), (50, -1), (60, 1) })
 		{
 			Engine.Run(frames);
 			Assert.Equal(direction * 3, l_body.velocity.x);
 			Assert.Equal(l_car.position.x, l_player.position.x, 3);
 		}
+	}
+
+	[Fact]
+	public void TheRailCarLeavesBehindAPlayerStandingBesideIt()
+	{
+		Transform l_car = RailCar();
+		Scenes.Block("Ledge", -3, -1, 1, 1, Scenes.Solid);
+		Transform l_player = Scenes.SidePlayer(-1.3f, 1.05f).transform;
+
+		Engine.Run(20);
+		Assert.True(l_car.position.x > 0.9f);
+		Assert.Equal(-1.3f, l_player.position.x, 3);
 	}
 
 	[Fact]
