@@ -37,6 +37,12 @@ public class BackViewTests : GameTest
 		Assert.Equal(10, l_switch.levelBackgroundElements[0].GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Equal("Door1(Clone)", Object.FindObjectOfType<DoorScript>().name);
 		Assert.InRange(l_player.transform.position.y, 0.05f, 0.15f);
+
+		// With pixels finer than a frame's step, a wall on the left stops it under two pixels short (its left edge is 0.4 left of x).
+		Scenes.Block("Wall", -5, -3, 3, 3, Scenes.Solid);
+		l_player.pixelSize = 0.02f;
+		Hold(60, KeyCode.LeftArrow);
+		Assert.InRange(l_player.transform.position.x, -2.6f, -2.56f);
 		Assert.Empty(Engine.exceptions);
 	}
 

@@ -18,6 +18,9 @@ public class BossTests1to4 : GameTest
 		l_spawner.m_RunnerObject = l_runner.gameObject;
 		l_spawner.m_delayRunner = 0.5f;
 		l_spawner.m_countOnCycle = 1000;
+		// The camera stays inside the spawner's zone for the fight.
+		l_spawner.m_StartPointsActive = new[] { Scenes.Obj("RunnerStart", 30, 0).transform };
+		l_spawner.m_StopPointsActive = new[] { Scenes.Obj("RunnerStop", 90, 0).transform };
 		Engine.Frame();
 		Transform l_player = Object.FindObjectOfType<PlayerController>().transform;
 		CameraController l_camera = Object.FindObjectOfType<CameraController>();
@@ -181,7 +184,8 @@ public class BossTests1to4 : GameTest
 		Assert.Equal(new[] { "ArmShot(Clone)", "ArmShot(Clone)" }, Object.FindObjectsOfType<ProjectileEnemy>().Select(s => s.name));
 		Assert.All(Object.FindObjectsOfType<ProjectileEnemy>(), s => Assert.True(HeadsFor(s, l_player)));
 		Engine.Run(40);
-		Assert.Equal(3, Object.FindObjectsOfType<ProjectileEnemy>().Count(s => s.name == "JawsShot(Clone)"));
+		// A flat spread about z.
+		Assert.Equal(new[] { "0 0 130", "0 0 180", "0 0 230" }, Object.FindObjectsOfType<ProjectileEnemy>().Where(s => s.name == "JawsShot(Clone)").Select(s => s.transform.eulerAngles).Select(e => $"{e.x:0} {e.y:0} {e.z:0}"));
 
 		for (int i = 0; i < 1200 && l_jawsObject != null; i++) Hold(1, KeyCode.UpArrow, KeyCode.X);
 		Assert.True(l_jawsAnimator.GetBool("open"));
@@ -277,6 +281,21 @@ public class BossTests1to4 : GameTest
 		Assert.Equal("textarea", Engine.sceneName);
 		Assert.InRange(l_player.position.x, -3.1f, -3);
 		Assert.InRange(l_player.position.y, 5, 5.02f);
+		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void AWingRobotWalksOnWhileThereIsNoPlayer()
+	{
+		Scenes.Obj("Main Camera", 0, 2).AddComponent<Camera>();
+		GameObject l_wing = Scenes.Sprite(Scenes.Obj("Wing", 4, 0.5f));
+		l_wing.transform.localScale = new Vector3(-1, 1, 1);
+		l_wing.AddComponent<Rigidbody2D>().gravityScale = 0;
+		l_wing.AddComponent<Animator>();
+		l_wing.AddComponent<boss4enemywing>();
+
+		Engine.Run(30);
+		Assert.InRange(l_wing.transform.position.x, 2, 2.1f);
 		Assert.Empty(Engine.exceptions);
 	}
 

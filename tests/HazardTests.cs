@@ -100,6 +100,10 @@ public class HazardTests : GameTest
 		Hold(60, KeyCode.X);
 		Assert.Equal([true, false, false], Started(l_tentacles));
 		Assert.Equal((false, 2), ((bool)l_wall, Count("WallExplosion")));
+
+		// Without a player the towers wait for one.
+		Object.Destroy(Object.FindObjectOfType<PlayerController>().gameObject);
+		Engine.Run(5);
 		Assert.Empty(Engine.exceptions);
 	}
 

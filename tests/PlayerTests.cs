@@ -115,6 +115,9 @@ public class PlayerTests : GameTest
 	{
 		PlayerController l_player = Contra1();
 		SpriteRenderer l_sprite = l_player.GetComponent<SpriteRenderer>();
+		// The point at 15 counts only while its sensor is in view.
+		respawnSensore l_sensor = Scenes.Sprite(Scenes.Obj("Sensor", 15, 30)).AddComponent<respawnSensore>();
+		Object.FindObjectsOfType<respawnPlayer>().First(p => p.transform.position.x == 15).m_respawnSensore = l_sensor.gameObject;
 		for (int i = 0; i < 200 && l_sprite.enabled; i++) Hold(1, KeyCode.RightArrow);
 		Assert.Equal(3, Save.m_currentLiveCount);
 		Assert.NotNull(GameObject.Find("PlayerDeath(Clone)"));
@@ -132,6 +135,11 @@ public class PlayerTests : GameTest
 		Assert.True(l_sprite.enabled);
 		Hold(30, KeyCode.LeftArrow);
 		Assert.Equal(2, Save.m_currentLiveCount);
+
+		// Its sensor in view now, the point at 15 is the leftmost usable one.
+		l_sensor.transform.position = new Vector3(15, 1, 0);
+		Engine.Run(160);
+		Assert.Equal(15, l_player.transform.position.x);
 		Assert.Empty(Engine.exceptions);
 	}
 

@@ -103,6 +103,10 @@ public class SideEnemyTests : GameTest
 		string[] l_shooters = { "AimedGunBox", "AimedShooter", "AimedTurret", "GunShooter", "Jaws", "WaterShooter" };
 		Assert.Equal(l_shooters, l_shots.Select(s => s.name.Replace("(Clone)", "")).Distinct().OrderBy(n => n));
 		Assert.All(l_shots.Where(s => s.name.StartsWith("Aimed")), s => Assert.True(s.velocity.x < -15));
+
+		// Without a player they wait for one.
+		Object.Destroy(Object.FindObjectOfType<PlayerController>().gameObject);
+		Engine.Run(5);
 		Assert.Empty(Engine.exceptions);
 	}
 
@@ -214,7 +218,12 @@ public class SideEnemyTests : GameTest
 		Vector2 l_toPlayer = (new Vector2(2, 0.05f) - (Vector2)l_facehugger.transform.position).normalized;
 		Assert.True(Vector2.Dot(l_facehuggerBody.velocity.normalized, l_toPlayer) > 0.95f && l_facehuggerBody.velocity.magnitude > 3);
 		Assert.Equal(new Vector2(-0.75f, -3), l_larvaBody.velocity);
+		Assert.Equal(90, l_larva.transform.eulerAngles.z, 3);
 		Assert.True(l_stone.transform.position.y < 2.8f);
+
+		// Without a player the larva waits for one.
+		Object.Destroy(Object.FindObjectOfType<PlayerController>().gameObject);
+		Engine.Run(5);
 		Assert.Empty(Engine.exceptions);
 	}
 
