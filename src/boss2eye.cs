@@ -52,8 +52,6 @@ public class boss2eye : MonoBehaviour {
 
     private void CalculateShootPoint()
     {
-        // Only the z angle matters here; the x and y passed in are quaternion components, not
-        // Euler angles.
         m_rot = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, m_shootAngle);
     }
 
