@@ -30,7 +30,7 @@ public class boss2eye : MonoBehaviour {
         // Throws at start if no PlayerController exists in the scene.
         m_player = FindObjectOfType<PlayerController>().transform;
         m_myBody = GetComponent<Rigidbody2D>();
-        // 100 units a second over 60 frames: about 1.7 units per second.
+        // About 1.7 units per second, the speed it had at 60 frames a second.
         movespeed = 100f / 60f;
         m_shootAngle = 0;
         m_rot = new Quaternion(0, 0, 0, 0);
