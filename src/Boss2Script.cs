@@ -42,7 +42,7 @@ public class Boss2Script : MonoBehaviour {
 
 		// Swaps the back-view player for a side-view player at the same pose, carrying the weapon
 		// type across.
-		m_player = Instantiate(m_player, backPlayer.transform.position, backPlayer.transform.rotation) as GameObject;
+		m_player = Instantiate(m_player, backPlayer.transform.position, backPlayer.transform.rotation);
 		if(m_player != null){
 			m_player.GetComponent<PlayerController>().ChangeWeapon(weaponType);
 		}

@@ -28,7 +28,7 @@ public class Boss4Script : MonoBehaviour {
 		m_playerExternal = false;
 
 		GameObject backPlayer = FindObjectOfType<PlayerControllerBack> ().gameObject;
-		m_player = Instantiate (m_player, backPlayer.transform.position, backPlayer.transform.rotation) as GameObject;
+		m_player = Instantiate (m_player, backPlayer.transform.position, backPlayer.transform.rotation);
 		// Jump height for the side-view player in this fight.
 		m_player.GetComponent<PlayerController> ().jumpHeight = 0.11f;
 		Destroy (backPlayer);

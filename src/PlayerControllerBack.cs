@@ -1082,7 +1082,7 @@ public class PlayerControllerBack : MonoBehaviour
                 {
                     if (currentProjectile != null)
                     {
-                        GameObject l_projectileGameObject = (GameObject)Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
+                        GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
                         l_projectileBack.SetLevel(l_shootMultiplyer);
                     }
@@ -1094,7 +1094,7 @@ public class PlayerControllerBack : MonoBehaviour
                     Debug.Log("projectileM");
                     if (currentProjectile != null)
                     {
-                        GameObject l_projectileGameObject = (GameObject)Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
+                        GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
                         l_projectileBack.SetLevel(l_shootMultiplyer);
                     }
@@ -1105,7 +1105,7 @@ public class PlayerControllerBack : MonoBehaviour
                 {
                     if (currentProjectile != null)
                     {
-                        GameObject l_projectileGameObject = (GameObject)Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
+                        GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
                         l_projectileBack.SetLevel(l_shootMultiplyer);
                     }
@@ -1117,7 +1117,7 @@ public class PlayerControllerBack : MonoBehaviour
                     Debug.Log("projectileS");
                     if (currentProjectile != null)
                     {
-                        GameObject l_projectileGameObject = (GameObject)Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
+                        GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjectileSpreateShellBack l_projectileBack = l_projectileGameObject.GetComponent<ProjectileSpreateShellBack>();
                         l_projectileBack.SetLevel(l_shootMultiplyer);
                     }

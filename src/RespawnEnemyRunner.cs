@@ -99,7 +99,7 @@ public class RespawnEnemyRunner : MonoBehaviour {
 						if (needEnemyRunners ()) {
 							// The delay and per-cycle count still advance when the cap blocks a
 							// spawn, so a skipped spawn uses up its slot.
-							GameObject newEnemyRunner = Instantiate (m_RunnerObject, transform.position, transform.rotation) as GameObject;
+							GameObject newEnemyRunner = Instantiate (m_RunnerObject, transform.position, transform.rotation);
 							if (newEnemyRunner != null) {
 								// Copying the spawner's x scale makes the runner face the same way
 								// as the spawner.

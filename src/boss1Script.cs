@@ -106,7 +106,7 @@ public class boss1Script : MonoBehaviour {
 			if (m_expPoints != null) {
 				for (int i = 0; i < m_expPoints.Length; i++) {
 					if (m_deathEffect != null && m_expPoints [i] != null) {
-						GameObject deathEffect = Instantiate (m_deathEffect, m_expPoints [i].position, m_expPoints [i].rotation) as GameObject;
+						GameObject deathEffect = Instantiate (m_deathEffect, m_expPoints [i].position, m_expPoints [i].rotation);
 					}
 				}
 			}
@@ -159,13 +159,13 @@ public class boss1Script : MonoBehaviour {
 			// true fires from point 1.
 			if (!m_firstGunShoot) {
 				if (m_shotPoints [0] != null) {
-					GameObject newProjectile = Instantiate (m_projectile, m_shotPoints [0].position, m_shotPoints [0].rotation) as GameObject;
+					GameObject newProjectile = Instantiate (m_projectile, m_shotPoints [0].position, m_shotPoints [0].rotation);
 					newProjectile.GetComponent<ProjectileEnemyWhaterShooter> ().movespeed = movespeed;
 				}
 			}
 			else {
 				if (m_shotPoints [1] != null) {
-					GameObject newProjectile = Instantiate (m_projectile,m_shotPoints [1].position, m_shotPoints[1].rotation) as GameObject;
+					GameObject newProjectile = Instantiate (m_projectile,m_shotPoints [1].position, m_shotPoints[1].rotation);
 					newProjectile.GetComponent<ProjectileEnemyWhaterShooter> ().movespeed = movespeed;
 				}
 			}

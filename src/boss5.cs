@@ -272,7 +272,7 @@ public class boss5 : MonoBehaviour {
                     {
                         if (m_leftGetaweyShotFlag)
                         {
-                            GameObject go = (GameObject)Instantiate(m_ufoProjectile, m_leftGatewayPosition.position, m_leftGatewayPosition.rotation);
+                            GameObject go = Instantiate(m_ufoProjectile, m_leftGatewayPosition.position, m_leftGatewayPosition.rotation);
                             // Each UFO projectile gets the checkpoint list and the side it came
                             // from.
                             go.GetComponent<ufo5projectile>().Initilise(m_checkPoints, m_leftGetaweyShotFlag);
@@ -281,7 +281,7 @@ public class boss5 : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject go = (GameObject)Instantiate(m_ufoProjectile, m_rightGatewayPosition.position, m_rightGatewayPosition.rotation);
+                            GameObject go = Instantiate(m_ufoProjectile, m_rightGatewayPosition.position, m_rightGatewayPosition.rotation);
                             go.GetComponent<ufo5projectile>().Initilise(m_checkPoints, m_leftGetaweyShotFlag);
                             m_leftGetaweyShotFlag = true;
                             m_shotCount++;

@@ -112,9 +112,9 @@ public class boss6 : MonoBehaviour {
 			// The direction follows the scale sign: positive scale faces left, matching Move.
 			if(gameObject.transform.localScale.x > 0)
 			{
-				(Instantiate(m_projectile, m_shotPoint.transform.position, m_shotPoint.transform.rotation) as GameObject).GetComponent<boss6projectile>().Left();
+				Instantiate(m_projectile, m_shotPoint.transform.position, m_shotPoint.transform.rotation).GetComponent<boss6projectile>().Left();
 			} else {
-				(Instantiate(m_projectile, m_shotPoint.transform.position, m_shotPoint.transform.rotation) as GameObject).GetComponent<boss6projectile>().Right();
+				Instantiate(m_projectile, m_shotPoint.transform.position, m_shotPoint.transform.rotation).GetComponent<boss6projectile>().Right();
 			}
 		} else if (m_delayShot < m_delayShotCount) {
 			m_move = false;
@@ -170,7 +170,7 @@ public class boss6 : MonoBehaviour {
 			
 			//		if boss jumep or drop top to the ground
 
-			m_onGround = (bool)Physics2D.OverlapCircle(m_groundSensor.position, 0.08f, ground);
+			m_onGround = Physics2D.OverlapCircle(m_groundSensor.position, 0.08f, ground);
 			if(!m_onGround) {	//when boss6 prefab is in the air
 				m_move = false;
 				m_jump = true;

@@ -21,7 +21,7 @@ public class destroyPartBridge : MonoBehaviour {
 		if (m_expPoints != null) {
 			for(int i = 0; i < m_expPoints.Length; i++){
 				if(m_expPoints[i] != null && m_deathEffect != null){
-					GameObject exp = Instantiate(m_deathEffect, m_expPoints[i].transform.position, m_expPoints[i].transform.rotation) as GameObject;
+					GameObject exp = Instantiate(m_deathEffect, m_expPoints[i].transform.position, m_expPoints[i].transform.rotation);
 					if(i == 0 && exp != null){
 						AudioSource m_aud = exp.GetComponent<AudioSource>();
 						if(m_aud != null){

@@ -46,7 +46,7 @@ public class jawsLevel8 : MonoBehaviour {
 		// Only one projectile exists at a time; a shot is skipped while the previous one is still
 		// alive.
 		if (m_currentProjectile == null){
-			m_currentProjectile = Instantiate(m_projectile, transform.position, transform.rotation) as GameObject;
+			m_currentProjectile = Instantiate(m_projectile, transform.position, transform.rotation);
 			m_shot = true;
 		}
 	}
