@@ -48,9 +48,9 @@ public class Boss3Jaws : MonoBehaviour {
 			}
 			Vector3 vec = new Vector3(transform.position.x , y, transform.position.z);
 			// Spread of 130, 180 and 230 degrees about z, fired from the bottom of the collider.
-			GameObject p = Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 130f));
-			GameObject p2 = Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 180f));
-			GameObject p3 = Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 230f));
+			Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 130f));
+			Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 180f));
+			Instantiate (m_Projectile, vec, Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 230f));
 		}
 		// The shot flag resets only outside the open phase, so one volley per opening.
 		if (m_locked || m_closing || m_opening) {

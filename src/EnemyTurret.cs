@@ -172,7 +172,6 @@ public class EnemyTurret : MonoBehaviour
         if (m_nextAnimDelayCounter <= 0)
         {
             m_nextAnimDelayCounter = m_animDelay;
-            int buffer = m_currentDirrection - m_shootDirrection;
             // From 0 the direction can step up, but it cannot step below 9 once there. Targets
             // outside 9..11 stop the turning at the range edge.
             if ((m_currentDirrection < m_shootDirrection) && (m_currentDirrection < 11))

@@ -106,7 +106,7 @@ public class boss1Script : MonoBehaviour {
 			if (m_expPoints != null) {
 				for (int i = 0; i < m_expPoints.Length; i++) {
 					if (m_deathEffect != null && m_expPoints [i] != null) {
-						GameObject deathEffect = Instantiate (m_deathEffect, m_expPoints [i].position, m_expPoints [i].rotation);
+						Instantiate (m_deathEffect, m_expPoints [i].position, m_expPoints [i].rotation);
 					}
 				}
 			}
