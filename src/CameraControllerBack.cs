@@ -12,15 +12,15 @@ public class CameraControllerBack : MonoBehaviour {
 		m_newWidth = Screen.width;
 		float ratio = (float)Screen.width / (float)Screen.height;
 		float constRatio = 1.314f;
-		float newPositionX = 0f;
+		float newWidth = 0f;
 		if (ratio > constRatio) {
 			// upratiame ho na spravny
-			newPositionX = constRatio * Screen.height;
-			m_newWidth = newPositionX;
+			newWidth = constRatio * Screen.height;
+			m_newWidth = newWidth;
 			
-			float forng = newPositionX * 100f / Screen.width;
-			float hiden = 100f - forng;
-			GetComponent<Camera>().rect = new Rect(hiden / 200, 0f, forng / 100f, 1);
+			float percentOfOldWidth = newWidth * 100f / Screen.width;
+			float hiden = 100f - percentOfOldWidth;
+			GetComponent<Camera>().rect = new Rect(hiden / 200, 0f, percentOfOldWidth / 100f, 1);
 		}
 	}
 	

@@ -73,15 +73,13 @@ public class EnemyGunBox : MonoBehaviour
                         CameraController cameraController = FindObjectOfType<CameraController>();
                         if(cameraController != null)
                         {
-                            // These bounds are this box's own collider, not the player's.
-                            // playerWidth is the box's height.
-                            float playerUp = gameObject.GetComponent<Collider2D>().bounds.max.y;
+                            float boxTop = gameObject.GetComponent<Collider2D>().bounds.max.y;
                             float camDown = cameraController.transform.position.y + cameraController.GetComponent<Camera>().orthographicSize *
                     (cameraController.GetNewWidth() / Screen.height);
-                            float playerWidth = gameObject.GetComponent<Collider2D>().bounds.max.y - gameObject.GetComponent<Collider2D>().bounds.min.y;
+                            float boxHeight = gameObject.GetComponent<Collider2D>().bounds.max.y - gameObject.GetComponent<Collider2D>().bounds.min.y;
                             // This opens once the box top plus two of its heights is below
                             // camDown. For example, top 3 and height 1 open when camDown passes 5.
-                            if(playerUp + 2 * playerWidth < camDown)
+                            if(boxTop + 2 * boxHeight < camDown)
                             {
                                 m_downVisionFlag = true;
                                 m_isOpen = true;
@@ -96,11 +94,11 @@ public class EnemyGunBox : MonoBehaviour
                         CameraController cameraController = FindObjectOfType<CameraController>();
                         if(cameraController != null)
                         {
-                            float playerRight = gameObject.GetComponent<Collider2D>().bounds.max.x;
+                            float boxRight = gameObject.GetComponent<Collider2D>().bounds.max.x;
                             float camRight = cameraController.transform.position.x + cameraController.GetComponent<Camera>().orthographicSize *
                     (cameraController.GetNewWidth() / Screen.height);
                             // This opens once the box's right edge is left of camRight.
-                            if (playerRight < camRight)
+                            if (boxRight < camRight)
                             {
                                 m_rightVisionFlag = true;
                                 m_isOpen = true;

@@ -37,12 +37,12 @@ public class EnemyHoardBox : MonoBehaviour
         {
             if(m_rightVisionFlag == false)
             {
-                float playerRight = gameObject.GetComponent<Collider2D>().bounds.max.x;
+                float boxRight = gameObject.GetComponent<Collider2D>().bounds.max.x;
                 // orthographicSize times the aspect ratio is the half-width, so camRight is the
                 // view's right edge.
                 float camRight = FindObjectOfType<CameraController>().transform.position.x + FindObjectOfType<CameraController>().GetComponent<Camera>().orthographicSize *
                 ((float)Screen.width / (float)Screen.height);
-                if(playerRight < camRight)
+                if(boxRight < camRight)
                 {
                     m_rightVisionFlag = true;
                     // The first openClosedMode call flips this straight to false, because

@@ -87,8 +87,8 @@ public class EnemyTurret : MonoBehaviour
                         float borderX = gameObject.GetComponent<Collider2D>().bounds.max.x;
                         // For other turrets, it opens once the collider's right edge is left of
                         // camera x plus orthographicSize times the aspect ratio.
-                        float borderY = FindObjectOfType<CameraController>().transform.position.x + FindObjectOfType<CameraController>().GetComponent<Camera>().orthographicSize * ((float)Screen.width / Screen.height);
-                        if (borderX < borderY)
+                        float screenX = FindObjectOfType<CameraController>().transform.position.x + FindObjectOfType<CameraController>().GetComponent<Camera>().orthographicSize * ((float)Screen.width / Screen.height);
+                        if (borderX < screenX)
                         {
                             m_rightVisionFlag = true;
                             m_isOpen = true;

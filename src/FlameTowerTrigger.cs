@@ -26,20 +26,20 @@ public class FlameTowerTrigger : MonoBehaviour
 		if(m_visible == true)
 		{
 			PlayerController playerController = FindObjectOfType<PlayerController>();
-			GameObject m_player = playerController != null ? playerController.gameObject : null;
+			GameObject player = playerController != null ? playerController.gameObject : null;
 			
 			// Cleared each frame so the flag drops as soon as the player leaves the column.
 			m_flame = false;
 			
-			if(m_player != null)
+			if(player != null)
 			{
-				BoxCollider2D m_collider = m_player.GetComponent<BoxCollider2D>();
+				BoxCollider2D playerCollider = player.GetComponent<BoxCollider2D>();
 				
-				if(m_collider != null)
+				if(playerCollider != null)
 				{ 
-					if(m_collider.bounds.min.x <= transform.position.x)
+					if(playerCollider.bounds.min.x <= transform.position.x)
 					{
-						if(m_collider.bounds.max.x >= transform.position.x)
+						if(playerCollider.bounds.max.x >= transform.position.x)
 						{	
 							m_flame = true;	
 						}

@@ -1061,14 +1061,14 @@ public class PlayerControllerBack : MonoBehaviour
     {
         // The projectile level follows the same rule as the shell level: 1 while ducking, 3 while
         // jumped and 2 otherwise.
-        int l_shootMultiplyer = 2;
+        int l_projectileLevel = 2;
         if(m_jumped)
         {
-            l_shootMultiplyer = 3;
+            l_projectileLevel = 3;
         }
         if(m_duck)
         {
-            l_shootMultiplyer = 1;
+            l_projectileLevel = 1;
         }
         // normal shoot
         if (KeyAction)
@@ -1084,7 +1084,7 @@ public class PlayerControllerBack : MonoBehaviour
                     {
                         GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
-                        l_projectileBack.SetLevel(l_shootMultiplyer);
+                        l_projectileBack.SetLevel(l_projectileLevel);
                     }
                     m_shootDelayCounter = m_shootDelay;
                 }
@@ -1096,7 +1096,7 @@ public class PlayerControllerBack : MonoBehaviour
                     {
                         GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
-                        l_projectileBack.SetLevel(l_shootMultiplyer);
+                        l_projectileBack.SetLevel(l_projectileLevel);
                     }
                     m_shootDelayCounter = m_shootDelay;
                 }
@@ -1107,7 +1107,7 @@ public class PlayerControllerBack : MonoBehaviour
                     {
                         GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjecttileBack l_projectileBack = l_projectileGameObject.GetComponent<ProjecttileBack>();
-                        l_projectileBack.SetLevel(l_shootMultiplyer);
+                        l_projectileBack.SetLevel(l_projectileLevel);
                     }
                     m_shootDelayCounter = m_shootDelay;
                 }
@@ -1119,7 +1119,7 @@ public class PlayerControllerBack : MonoBehaviour
                     {
                         GameObject l_projectileGameObject = Instantiate(currentProjectile, m_currentShootPoint.position, m_rot);
                         ProjectileSpreateShellBack l_projectileBack = l_projectileGameObject.GetComponent<ProjectileSpreateShellBack>();
-                        l_projectileBack.SetLevel(l_shootMultiplyer);
+                        l_projectileBack.SetLevel(l_projectileLevel);
                     }
                     m_shootDelayCounter = m_shootDelay;
                 }

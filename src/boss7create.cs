@@ -40,9 +40,9 @@ public class boss7create : MonoBehaviour {
 			if(!m_xPositionFinalDist){
 				// This runs every frame until the player arrives, so StageClear is called
 				// repeatedly; the music script only acts on the first call.
-				levelStartScript m_stageClear = FindObjectOfType<levelStartScript>();
-				if(m_stageClear != null){
-					m_stageClear.StageClear();
+				levelStartScript levelStart = FindObjectOfType<levelStartScript>();
+				if(levelStart != null){
+					levelStart.StageClear();
 				}
 				m_player.GetComponent<PlayerController>().ExternalManagementOn();
 				// The player is walked right only; an exit point left of the player counts as

@@ -4,16 +4,16 @@ using UnityEngine;
 /// Button shown only while continues remain.
 /// </summary>
 public class continueButton : MonoBehaviour {
-	private saveDataObject m_savedataButton;
+	private saveDataObject m_saveData;
 	// Use this for initialization
 	void Start () {
-		m_savedataButton = FindObjectOfType<saveDataObject>();
+		m_saveData = FindObjectOfType<saveDataObject>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (m_savedataButton != null){
-			if(m_savedataButton.m_currentContinueCount > 0){
+		if (m_saveData != null){
+			if(m_saveData.m_currentContinueCount > 0){
 				// Once the object is inactive Update no longer runs, so the button cannot show
 				// itself again.
 				gameObject.SetActive(true);
@@ -23,17 +23,17 @@ public class continueButton : MonoBehaviour {
 			}
 		}
 		else{
-			m_savedataButton = FindObjectOfType<saveDataObject>();
+			m_saveData = FindObjectOfType<saveDataObject>();
 		}
 	}
 
 	public void ButtonPress(){
-		if (m_savedataButton != null) {
-			m_savedataButton.m_currentContinueCount --;
+		if (m_saveData != null) {
+			m_saveData.m_currentContinueCount --;
 			// A continue resets lives to 4 and restarts the saved level, whose scene name is
 			// "contra" plus the level number.
-			m_savedataButton.m_currentLiveCount = 4;
-			Application.LoadLevel("contra"+m_savedataButton.m_currentLevelNumber);
+			m_saveData.m_currentLiveCount = 4;
+			Application.LoadLevel("contra"+m_saveData.m_currentLevelNumber);
 		}
 	}
 }

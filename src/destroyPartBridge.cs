@@ -23,9 +23,9 @@ public class destroyPartBridge : MonoBehaviour {
 				if(m_expPoints[i] != null && m_deathEffect != null){
 					GameObject exp = Instantiate(m_deathEffect, m_expPoints[i].transform.position, m_expPoints[i].transform.rotation);
 					if(i == 0 && exp != null){
-						AudioSource m_aud = exp.GetComponent<AudioSource>();
-						if(m_aud != null){
-							m_aud.Play();
+						AudioSource explosionSound = exp.GetComponent<AudioSource>();
+						if(explosionSound != null){
+							explosionSound.Play();
 						}
 					}
 				}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Returns to the main menu.
 /// </summary>
 public class endButton : MonoBehaviour {
-	private saveDataObject m_savedataButton;
+	private saveDataObject m_saveData;
 	// Use this for initialization
 	void Start () {
 	

@@ -32,7 +32,7 @@ public class mobileBridge : MonoBehaviour {
 	bool moving(bool sign){
 		if (m_rockObj != null) {
 			float delta = m_deltaX * Time.deltaTime;
-			if(!(sign = CalcSignFire(sign))){
+			if(!(sign = CalcSignRock(sign))){
 				delta *= -1;
 			}
 			else{
@@ -44,7 +44,7 @@ public class mobileBridge : MonoBehaviour {
 		return sign;
 	}
 	
-	bool CalcSignFire(bool sign){
+	bool CalcSignRock(bool sign){
 		bool outsign = sign;
 		if (m_rockObj.transform.position.x > GetComponent<BoxCollider2D>().bounds.max.x) {
 			outsign = false;
