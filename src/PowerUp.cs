@@ -7,15 +7,15 @@ public class PowerUp : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            PlayerControllerBack pl = other.GetComponent<PlayerControllerBack>();
-            PlayerController pcd = other.GetComponent<PlayerController>();
+            PlayerControllerBack playerBack = other.GetComponent<PlayerControllerBack>();
+            PlayerController player = other.GetComponent<PlayerController>();
             // PlayerController wins when both controllers are present; the pickup is destroyed
             // even if neither is found.
-            if (pcd != null)
+            if (player != null)
             {
                 other.GetComponent<PlayerController>().ChangeWeapon(type);
             }
-            else if (pl != null)
+            else if (playerBack != null)
             {
                 other.GetComponent<PlayerControllerBack>().ChangeWeapon(type);
             }

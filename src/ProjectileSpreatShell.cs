@@ -16,10 +16,10 @@ public class ProjectileSpreatShell : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z));
             if(bullet != null)
             {
-                var nult = bullet.GetComponent<Projecttile>();
-                if(nult != null)
+                var projectileScript = bullet.GetComponent<Projecttile>();
+                if(projectileScript != null)
                 {
-                    nult.PlaySoundEffect();
+                    projectileScript.PlaySoundEffect();
                 }
             }
         }

@@ -10,10 +10,10 @@ public class ProjectileSpreateShellBack : MonoBehaviour
     void Start()
     {
         // The level stays 2 when no PlayerControllerBack is in the scene.
-        var pl = FindObjectOfType<PlayerControllerBack>();
-        if(pl != null)
+        var player = FindObjectOfType<PlayerControllerBack>();
+        if(player != null)
         {
-            m_shellLevel = pl.GetShellLevel();
+            m_shellLevel = player.GetShellLevel();
         }
         rot = transform.localEulerAngles;
         // The same cap of ten ProjecttileBack objects is rechecked per bullet; with nine on screen
@@ -23,13 +23,13 @@ public class ProjectileSpreateShellBack : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z));
             if (bullet != null)
             {
-                var nult = bullet.GetComponent<ProjecttileBack>();
-                if (nult != null)
+                var projectileScript = bullet.GetComponent<ProjecttileBack>();
+                if (projectileScript != null)
                 {
                     // The level is set on each spawned bullet before its sound plays; copies
                     // without ProjecttileBack never get a level.
-                    nult.SetLevel(m_shellLevel);
-                    nult.PlaySoundEffect();
+                    projectileScript.SetLevel(m_shellLevel);
+                    projectileScript.PlaySoundEffect();
                 }
             }
         }
@@ -40,10 +40,10 @@ public class ProjectileSpreateShellBack : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z - range));
             if (bullet != null)
             {
-                var nult = bullet.GetComponent<ProjecttileBack>();
-                if (nult != null)
+                var projectileScript = bullet.GetComponent<ProjecttileBack>();
+                if (projectileScript != null)
                 {
-                    nult.SetLevel(m_shellLevel);
+                    projectileScript.SetLevel(m_shellLevel);
                 }
             }
         }
@@ -52,10 +52,10 @@ public class ProjectileSpreateShellBack : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z + range));
             if (bullet != null)
             {
-                var nult = bullet.GetComponent<ProjecttileBack>();
-                if (nult != null)
+                var projectileScript = bullet.GetComponent<ProjecttileBack>();
+                if (projectileScript != null)
                 {
-                    nult.SetLevel(m_shellLevel);
+                    projectileScript.SetLevel(m_shellLevel);
                 }
             }
         }
@@ -64,10 +64,10 @@ public class ProjectileSpreateShellBack : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z - range * 2));
             if (bullet != null)
             {
-                var nult = bullet.GetComponent<ProjecttileBack>();
-                if (nult != null)
+                var projectileScript = bullet.GetComponent<ProjecttileBack>();
+                if (projectileScript != null)
                 {
-                    nult.SetLevel(m_shellLevel);
+                    projectileScript.SetLevel(m_shellLevel);
                 }
             }
         }
@@ -76,10 +76,10 @@ public class ProjectileSpreateShellBack : MonoBehaviour
             var bullet = Instantiate(projectile, transform.position, Quaternion.Euler(rot.x, rot.y, rot.z + range * 2));
             if (bullet != null)
             {
-                var nult = bullet.GetComponent<ProjecttileBack>();
-                if (nult != null)
+                var projectileScript = bullet.GetComponent<ProjecttileBack>();
+                if (projectileScript != null)
                 {
-                    nult.SetLevel(m_shellLevel);
+                    projectileScript.SetLevel(m_shellLevel);
                 }
             }
         }
